@@ -258,9 +258,8 @@ namespace WelviVio.DataModel
         /// <returns>族所有信息树形图</returns>
         public TreeNode GetFamilyAllInfoTree(string categoryName, string parentName,Boolean isReadFamily)
         {
-            // Each pass overwrites tempnode, so only the node for the last child category is
-            // returned; with no children the result is an empty, unnamed node. The isReadFamily
-            // argument is not read.
+            // Each child category's subtree is added under the returned node; with no children
+            // the result is an empty, unnamed node. The isReadFamily argument is not read.
             List<
                 DbCategory
                 > dbCategoryList =
@@ -268,7 +267,7 @@ namespace WelviVio.DataModel
             TreeNode tempnode = new TreeNode();
             foreach (DbCategory item in dbCategoryList)
             {
-                tempnode = GetAllInfoNode(item);           }
+                tempnode.Nodes.Add(GetAllInfoNode(item));           }
             return tempnode;
         }
         /// <summary>
