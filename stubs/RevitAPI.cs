@@ -82,7 +82,6 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         OST_MechanicalEquipment,
-        OST_PlumbingFixtures,
         OST_PipeAccessory,
         OST_Furniture,
         OST_GenericModel
