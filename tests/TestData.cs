@@ -4,6 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Mono.Data.Sqlite;
 using WelviVio.LIB;
+using WelviVio.Revit;
 
 namespace WelviVio.DataModel.Tests
 {
@@ -121,7 +122,7 @@ INSERT INTO PumpSeries VALUES ('ISG50', 12.5, 20), ('ISG65', 25, 32);");
 
         public static int Count<T>(Document doc) where T : Element
         {
-            return new FilteredElementCollector(doc).OfClass(typeof(T)).ToElements().Count;
+            return HYElementFilter.GetElementByClass(typeof(T), doc).Count;
         }
 
         static void FamilyFile(string folder, string file, string category, params string[] types)
