@@ -11,7 +11,7 @@ class Program
     static void Main(string[] args)
     {
         // As the installer would: a database that is absent is made from the shipped schema.
-        string db = Path.Combine(Product.DataLocation, COMMON_QT.DB_PASSWORD);
+        string db = Path.Combine(Product.DataLocation, COMMON_QT.DB_NAME);
         if (!File.Exists(db))
         {
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + db))

@@ -11,7 +11,7 @@ namespace WelviVio.DataModel
         /// <summary>
         /// 房间族数据库文件名
         /// </summary>
-        public const string DB_PASSWORD = "SpaceFamily.db";
+        public const string DB_NAME = "SpaceFamily.db";
         #endregion
 
         #region 字段

@@ -151,10 +151,9 @@ namespace WelviVio.DataModel
                 foreach (Element e in HYElementFilter.GetElementByCategory(doc, typeof(FamilySymbol), builtInCategory))
                 {
                     FamilySymbol gg = e as FamilySymbol;
-                    // The family name is taken as the text before the first "-". If familyName has
-                    // no "-", IndexOf gives -1, Substring throws, the empty catch swallows it, and
-                    // null is returned without loading anything.
-                    if (gg.Family.Name == familyName.Substring(0, familyName.IndexOf("-")))
+                    // The family name is taken as the text before the first "-", or the whole name
+                    // when it has none.
+                    if (gg.Family.Name == familyName.Split('-')[0])
                     {
                         rsFamilySymbol = e as FamilySymbol;
                         // A type already in the model is reused as is, so the file is not loaded
@@ -175,7 +174,7 @@ namespace WelviVio.DataModel
             finally
             {
                 // A load that fails partway is rolled back, so the model is left unchanged.
-                if (subT != null && subT.GetStatus() != TransactionStatus.Committed)
+                if (subT != null && subT.GetStatus() == TransactionStatus.Started)
                 {
                     subT.RollBack();
                 }
@@ -217,7 +216,7 @@ namespace WelviVio.DataModel
                 foreach (Element e in HYElementFilter.GetElementByCategory(doc, typeof(FamilySymbol), builtInCategory))
                 {
                     FamilySymbol gg = e as FamilySymbol;
-                    if (gg.Family.Name == familyName.Substring(0, familyName.IndexOf("-")))
+                    if (gg.Family.Name == familyName.Split('-')[0])
                     {
                         rsFamilySymbol = e as FamilySymbol;
                         return rsFamilySymbol;
@@ -235,7 +234,7 @@ namespace WelviVio.DataModel
             }
             finally
             {
-                if (transaction != null && transaction.GetStatus() != TransactionStatus.Committed)
+                if (transaction != null && transaction.GetStatus() == TransactionStatus.Started)
                 {
                     transaction.RollBack();
                 }

@@ -37,7 +37,7 @@ namespace WelviVio.DataModel
         {
             // All reads and writes in this class go through this one database file, found under
             // the product data folder.
-            _db = new SQLiteDataBaseHelper(Path.Combine(Product.DataLocation, COMMON_QT.DB_PASSWORD));
+            _db = new SQLiteDataBaseHelper(Path.Combine(Product.DataLocation, COMMON_QT.DB_NAME));
         }
         #endregion
 
@@ -596,7 +596,7 @@ namespace WelviVio.DataModel
             catch (Exception)
             {
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
             if (retFamily != null)
             {
                 foreach (FamilySymbol fs in RevitFamilyExtension.GetSymbols(retFamily))
@@ -656,7 +656,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (subTran != null && subTran.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { subTran.RollBack(); } }
+            finally { if (subTran != null && subTran.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { subTran.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -712,7 +712,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -770,7 +770,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -822,7 +822,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -876,7 +876,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -934,7 +934,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {
@@ -1000,7 +1000,7 @@ namespace WelviVio.DataModel
             {
                 System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
-            finally { if (t != null && t.GetStatus() != Autodesk.Revit.DB.TransactionStatus.Committed) { t.RollBack(); } }
+            finally { if (t != null && t.GetStatus() == Autodesk.Revit.DB.TransactionStatus.Started) { t.RollBack(); } }
 
             if (retFamily != null)
             {

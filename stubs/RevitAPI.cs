@@ -255,7 +255,7 @@ namespace Autodesk.Revit.DB
 
     /// <summary>
     /// What a transaction and a sub-transaction share: RollBack removes the elements added since
-    /// Start.
+    /// Start; Commit and RollBack throw unless the transaction is started.
     /// </summary>
     public abstract class TransactionBase
     {
@@ -284,12 +284,9 @@ namespace Autodesk.Revit.DB
 
         public virtual TransactionStatus RollBack()
         {
-            if (status == TransactionStatus.Started)
-            {
-                document.Elements.RemoveRange(mark, document.Elements.Count - mark);
-                status = TransactionStatus.RolledBack;
-            }
-            return status;
+            CheckStarted();
+            document.Elements.RemoveRange(mark, document.Elements.Count - mark);
+            return status = TransactionStatus.RolledBack;
         }
 
         public TransactionStatus GetStatus()
@@ -331,11 +328,9 @@ namespace Autodesk.Revit.DB
 
         public override TransactionStatus RollBack()
         {
-            if (Document.OpenTransaction == this)
-            {
-                Document.OpenTransaction = null;
-            }
-            return base.RollBack();
+            TransactionStatus status = base.RollBack();
+            Document.OpenTransaction = null;
+            return status;
         }
     }
 

@@ -52,11 +52,12 @@ namespace WelviVio.DataModel.Tests
         }
 
         [Fact]
-        public void APumpFamilyNamedBeforeTheDashIsReusedAndANameWithoutADashLoadsNothing()
+        public void APumpFamilyNamedBeforeTheDashIsReusedAndANameWithoutADashIsLoaded()
         {
             Document doc = new Document("2018");
             string pump = Path.Combine(TestData.ModelFamilies("Pump"), "Pump.rfa");
             File.WriteAllLines(pump, new[] { "OST_MechanicalEquipment", "P1", "P2" });
+            File.WriteAllLines(Path.Combine(TestData.ModelFamilies("Pump"), "Booster.rfa"), new[] { "OST_MechanicalEquipment", "B1" });
             Transaction t = new Transaction(doc, "pump");
             t.Start();
             Family family;
@@ -65,8 +66,8 @@ namespace WelviVio.DataModel.Tests
 
             HYPumpDataReader pumps = new HYPumpDataReader();
             Assert.Equal("Pump/P1", Show(pumps.GetFamilySymbolByFamilyNameInTran("Pump-IS65.rfa", "Pump", doc, Equipment)));
-            Assert.Null(pumps.GetFamilySymbolByFamilyNameInTran("PumpIS65.rfa", "Pump", doc, Equipment));
-            Assert.Equal(1, TestData.Count<Family>(doc));
+            Assert.Equal("Booster/B1", Show(pumps.GetFamilySymbolByFamilyNameInTran("Booster.rfa", "Pump", doc, Equipment)));
+            Assert.Equal(2, TestData.Count<Family>(doc));
         }
 
         [Fact]
