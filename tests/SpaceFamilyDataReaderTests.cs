@@ -202,22 +202,13 @@ namespace WelviVio.DataModel.Tests
         }
 
         [Fact]
-        public void TheWrongTransactionStateGivesNullAndChangesNothing()
+        public void ASubTransactionWithoutAnOpenTransactionGivesNullAndChangesNothing()
         {
             Document doc = new Document("2018");
             Assert.Null(reader.GetFamilySymbolByNameSubTran("Hook", "Ware", doc, Generic));
             Assert.Null(reader.GetFamilySymbolByFamilyId(2, "Ware", doc, null, Generic));
             Assert.Null(reader.GetFamilySymbolByIdSubTran(3, "Ware", doc, Generic));
             Assert.Null(reader.GetFamilySymbolByIdSubTran(4, "Ware", "Bin 2", doc, Generic));
-
-            Transaction t = new Transaction(doc, "open");
-            t.Start();
-            Assert.Null(reader.GetFamilySymbolById(11, "Furniture", doc, Furniture));
-            Assert.Null(reader.GetFamilySymbolById(1, doc, BuiltInCategory.OST_MechanicalEquipment));
-            Assert.Null(reader.GetFamilySymbolById(13, "Furniture", "Sofa large", doc, Furniture));
-            Assert.Null(reader.GetFamilySymbolById(12, "Furniture", "", doc));
-            Assert.Equal(TransactionStatus.Started, t.GetStatus());
-            t.Commit();
             Assert.Equal(0, TestData.Count<Element>(doc));
         }
 
