@@ -144,28 +144,27 @@ namespace WelviVio.DataModel
             // familyName is taken as a file name under the version and table folders, so it must
             // include the file extension expected by LoadFamily.
             string path = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), tableName, familyName);
-            Family family1 = null;
+            Family family = null;
             SubTransaction subT = null;
             try
             {
                 foreach (Element e in HYElementFilter.GetElementByCategory(doc, typeof(FamilySymbol), builtInCategory))
                 {
-                    FamilySymbol gg = e as FamilySymbol;
+                    FamilySymbol symbol = e as FamilySymbol;
                     // The family name is taken as the text before the first "-", or the whole name
                     // when it has none.
-                    if (gg.Family.Name == familyName.Split('-')[0])
+                    if (symbol.Family.Name == familyName.Split('-')[0])
                     {
-                        rsFamilySymbol = e as FamilySymbol;
                         // A type already in the model is reused as is, so the file is not loaded
                         // again.
-                        return rsFamilySymbol;
+                        return symbol;
                     }
                 }
                 // A SubTransaction needs an open transaction from the caller; without one, Start
                 // throws, the error is swallowed, and the result is null.
                 subT = new SubTransaction(doc);
                 subT.Start();
-                doc.LoadFamily(path, out family1);
+                doc.LoadFamily(path, out family);
                 subT.Commit();
             }
             catch (Exception)
@@ -180,10 +179,10 @@ namespace WelviVio.DataModel
                 }
             }
 
-            if (family1 != null)
+            if (family != null)
             {
                 // Only the first type of the loaded family is returned.
-                foreach (FamilySymbol fs in RevitFamilyExtension.GetSymbols(family1))
+                foreach (FamilySymbol fs in RevitFamilyExtension.GetSymbols(family))
                 {
                     rsFamilySymbol = fs;
                     break;
@@ -207,7 +206,7 @@ namespace WelviVio.DataModel
         {
             FamilySymbol rsFamilySymbol = null;
             string path = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), tableName, familyName);
-            Family family1 = null;
+            Family family = null;
             Transaction transaction = null;
             try
             {
@@ -215,18 +214,17 @@ namespace WelviVio.DataModel
                 // an existing family.
                 foreach (Element e in HYElementFilter.GetElementByCategory(doc, typeof(FamilySymbol), builtInCategory))
                 {
-                    FamilySymbol gg = e as FamilySymbol;
-                    if (gg.Family.Name == familyName.Split('-')[0])
+                    FamilySymbol symbol = e as FamilySymbol;
+                    if (symbol.Family.Name == familyName.Split('-')[0])
                     {
-                        rsFamilySymbol = e as FamilySymbol;
-                        return rsFamilySymbol;
+                        return symbol;
                     }
                 }
                 // Opens its own transaction, so this variant must be called while no other
                 // transaction is open.
                 transaction = new Transaction(doc, "need add");
                 transaction.Start();
-                doc.LoadFamily(path, out family1);
+                doc.LoadFamily(path, out family);
                 transaction.Commit();
             }
             catch (Exception)
@@ -240,9 +238,9 @@ namespace WelviVio.DataModel
                 }
             }
 
-            if (family1 != null)
+            if (family != null)
             {
-                foreach (FamilySymbol fs in RevitFamilyExtension.GetSymbols(family1))
+                foreach (FamilySymbol fs in RevitFamilyExtension.GetSymbols(family))
                 {
                     rsFamilySymbol = fs;
                     break;
