@@ -267,12 +267,12 @@ namespace WelviVio.DataModel
         public List<ListItem> GetAllName(string typeName)
         {
             List<ListItem> list = new List<ListItem>();
-            DataTable ss = _db.GetAllName(typeName);
+            DataTable dt = _db.GetAllName(typeName);
             int num = 1;
             // A null table gives an empty list. The overload below has no such check.
-            if (ss != null)
+            if (dt != null)
             {
-                foreach (DataRow item in ss.Rows)
+                foreach (DataRow item in dt.Rows)
                 {
                     // Here the value is the 1-based row position, not a database id. Callers must
                     // not feed it back as an id.
@@ -294,9 +294,9 @@ namespace WelviVio.DataModel
         public List<ListItem> GetAllName(string typeName, int nCategory)
         {
             List<ListItem> list = new List<ListItem>();
-            DataTable ss = _db.GetAllNameAndCategory(typeName);
+            DataTable dt = _db.GetAllNameAndCategory(typeName);
             int num = 1;
-            foreach (DataRow item in ss.Rows)
+            foreach (DataRow item in dt.Rows)
             {
                 // Convert.ToInt32 throws if a Category value is empty or not an integer, and that
                 // aborts the whole list.
@@ -845,7 +845,7 @@ namespace WelviVio.DataModel
             string strFileName = dt.Rows[0][COMMON_QT.DB_FIELDS1_10].ToString();
             string strFile = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), typeName, strFileName);
             Family retFamily = null;
-            bool bIsTrue = false;
+            bool bIsLoaded = false;
             Transaction t = null;
             try
             {
@@ -856,14 +856,14 @@ namespace WelviVio.DataModel
                 {
                     if ((ele as FamilySymbol).Family.Name == strFileName.Substring(0, strFileName.IndexOf(".")))
                     {
-                        bIsTrue = true;
+                        bIsLoaded = true;
                         symbol = ele as FamilySymbol;
                         if (string.IsNullOrEmpty(SymbolName) || symbol.Name == SymbolName) { return symbol; }
                     }
                 }
                 // The family is in the model but no type matched SymbolName. The last type of that
                 // family seen in the scan is returned, and nothing is loaded from the library.
-                if (bIsTrue)
+                if (bIsLoaded)
                 {
                     return symbol;
                 }
@@ -903,7 +903,7 @@ namespace WelviVio.DataModel
             string strFileName = dt.Rows[0][COMMON_QT.DB_FIELDS1_10].ToString();
             string strFile = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), typeName, strFileName);
             Family retFamily = null;
-            bool bIsTrue = false;
+            bool bIsLoaded = false;
             Transaction t = null;
             try
             {
@@ -914,12 +914,12 @@ namespace WelviVio.DataModel
                 {
                     if ((ele as FamilySymbol).Family.Name == strFileName.Substring(0, strFileName.IndexOf(".")))
                     {
-                        bIsTrue = true;
+                        bIsLoaded = true;
                         symbol = ele as FamilySymbol;
                         if (string.IsNullOrEmpty(SymbolName) || symbol.Name == SymbolName) { return symbol; }
                     }
                 }
-                if (bIsTrue)
+                if (bIsLoaded)
                 {
                     return symbol;
                 }
@@ -964,7 +964,7 @@ namespace WelviVio.DataModel
             string strFileName = dt.Rows[0][COMMON_QT.DB_FIELDS1_10].ToString();
             string strFile = Path.Combine(Product.FamilyLocation, RevitVersion.GetVersionNumber(doc), typeName, strFileName);
             Family retFamily = null;
-            bool bIsTrue = false;
+            bool bIsLoaded = false;
             SubTransaction t = null;
             try
             {
@@ -975,7 +975,7 @@ namespace WelviVio.DataModel
                     // file name. The family type is then chosen by SymbolName.
                     if ((ele as FamilySymbol).Family.Name == strFileName.Substring(0, strFileName.IndexOf(".")))
                     {
-                        bIsTrue = true;
+                        bIsLoaded = true;
                         symbol = ele as FamilySymbol;
                         if (string.IsNullOrEmpty(SymbolName) || symbol.Name == SymbolName) { return symbol; }
                     }
@@ -983,7 +983,7 @@ namespace WelviVio.DataModel
 
                 // The family is loaded but no type has that name. The last matching type found is
                 // returned instead of loading the file again.
-                if (bIsTrue)
+                if (bIsLoaded)
                 {
                     return symbol;
                 }
@@ -1124,12 +1124,12 @@ namespace WelviVio.DataModel
         {
             List<ListItemWaterTank> list = new List<ListItemWaterTank>();
 
-            DataTable dtWaterTankFitting = _db.GetTableSchema(tableName);
+            DataTable dtWaterTank = _db.GetTableSchema(tableName);
 
             // The same null and empty handling as the fitting list applies.
-            if (dtWaterTankFitting != null && dtWaterTankFitting.Rows.Count > 0)
+            if (dtWaterTank != null && dtWaterTank.Rows.Count > 0)
             {
-                foreach (DataRow item in dtWaterTankFitting.Rows)
+                foreach (DataRow item in dtWaterTank.Rows)
                 {
                     string strImageName = Path.Combine(Product.FamilyImageLocation, tableName, item[COMMON_QT.DB_FIELDS1_4].ToString());
                     list.Add(new ListItemWaterTank(item[COMMON_QT.DB_FIELDS1_6].ToString(), item[COMMON_QT.DB_FIELDS1_3].ToString(), item[COMMON_QT.DB_FIELDS1_10].ToString(), strImageName));
@@ -1145,11 +1145,11 @@ namespace WelviVio.DataModel
         {
             List<ListItemWaterTankPara> list = new List<ListItemWaterTankPara>();
 
-            DataTable dtWaterTankFitting = _db.GetTableSchema(tablename);
+            DataTable dtWaterTankPara = _db.GetTableSchema(tablename);
 
-            if (dtWaterTankFitting != null && dtWaterTankFitting.Rows.Count > 0)
+            if (dtWaterTankPara != null && dtWaterTankPara.Rows.Count > 0)
             {
-                foreach (DataRow item in dtWaterTankFitting.Rows)
+                foreach (DataRow item in dtWaterTankPara.Rows)
                 {
                     // The id is matched as text against the DB_FIELDS1_6 field across the whole
                     // table. Every matching row is returned, not only the first.
@@ -1171,11 +1171,11 @@ namespace WelviVio.DataModel
         {
             List<ListItemWaterTankPara> list = new List<ListItemWaterTankPara>();
 
-            DataTable dtWaterTankFitting = _db.GetTableSchema(tablename);
+            DataTable dtWaterTankPara = _db.GetTableSchema(tablename);
 
-            if (dtWaterTankFitting != null && dtWaterTankFitting.Rows.Count > 0)
+            if (dtWaterTankPara != null && dtWaterTankPara.Rows.Count > 0)
             {
-                foreach (DataRow item in dtWaterTankFitting.Rows)
+                foreach (DataRow item in dtWaterTankPara.Rows)
                 {
                     // This is the short form with only four values per row. It uses the same text
                     // match on DB_FIELDS1_6.
@@ -1195,11 +1195,11 @@ namespace WelviVio.DataModel
         {
             List<ListItemWaterTankPara> list = new List<ListItemWaterTankPara>();
 
-            DataTable dtWaterTankFitting = _db.GetTableSchema(tablename);
+            DataTable dtWaterTankPara = _db.GetTableSchema(tablename);
 
-            if (dtWaterTankFitting != null && dtWaterTankFitting.Rows.Count > 0)
+            if (dtWaterTankPara != null && dtWaterTankPara.Rows.Count > 0)
             {
-                foreach (DataRow item in dtWaterTankFitting.Rows)
+                foreach (DataRow item in dtWaterTankPara.Rows)
                 {
                     list.Add(new ListItemWaterTankPara(item[COMMON_QT.DB_FIELDS1_6].ToString(), item["Type"].ToString(), item["IPWidth"].ToString(), item[COMMON_QT.DB_FIELDS1_22].ToString(),
                         item["IPHeight"].ToString(), item[COMMON_QT.DB_FIELDS1_18].ToString(), item[COMMON_QT.DB_FIELDS1_25].ToString(), item[COMMON_QT.DB_FIELDS1_26].ToString(),
@@ -1218,11 +1218,11 @@ namespace WelviVio.DataModel
 
             // Rows are filtered by series type in the database helper, and this form also carries
             // the status fields.
-            DataTable dtWaterTankFitting = _db.GetTableInfoByName(tablename, seriesType);
+            DataTable dtWaterTankPara = _db.GetTableInfoByName(tablename, seriesType);
 
-            if (dtWaterTankFitting != null && dtWaterTankFitting.Rows.Count > 0)
+            if (dtWaterTankPara != null && dtWaterTankPara.Rows.Count > 0)
             {
-                foreach (DataRow item in dtWaterTankFitting.Rows)
+                foreach (DataRow item in dtWaterTankPara.Rows)
                 {
                     list.Add(new ListItemWaterTankPara(item[COMMON_QT.DB_FIELDS1_6].ToString(), item["Type"].ToString(), item["IPWidth"].ToString(), item[COMMON_QT.DB_FIELDS1_22].ToString(),
                         item["IPHeight"].ToString(), item[COMMON_QT.DB_FIELDS1_18].ToString(), item[COMMON_QT.DB_FIELDS1_25].ToString(), item[COMMON_QT.DB_FIELDS1_26].ToString(),
