@@ -365,9 +365,7 @@ namespace WelviVio.DataModel
                 {
                     foreach (DataColumn dc in dt.Columns)
                     {
-                        // IndexOf(dr) finds dr's own position, so this reads the same value as
-                        // dr[dc.ColumnName].
-                        string strValue = dt.Rows[dt.Rows.IndexOf(dr)][dc.ColumnName].ToString();
+                        string strValue = dr[dc.ColumnName].ToString();
                         if (dc.ColumnName == COMMON_QT.DB_FIELDS1_10)
                         {
                             strValue = Path.Combine(Product.FamilyLocation, RevitVersion.Version,
@@ -444,7 +442,6 @@ namespace WelviVio.DataModel
                 {
                     foreach (ListItem info in infos)
                     {
-                        string strTemp = dt.Rows[0][dc.ColumnName].ToString();
                         // DB_FIELDS1_23 is compared against the upper-cased column name, so that
                         // column is never written whatever infos contains. Other names match
                         // case-insensitively, e.g. "model" updates column "Model".
@@ -465,7 +462,7 @@ namespace WelviVio.DataModel
                                 }
                                 else
                                 {
-                                    strSQL += dc.ColumnName + "=" + info.Value + "" + ",";
+                                    strSQL += dc.ColumnName + "=" + info.Value + ",";
                                     break;
                                 }
                             }
@@ -513,7 +510,6 @@ namespace WelviVio.DataModel
                 {
                     foreach (ListItem info in infos)
                     {
-                        string strTemp = dt.Rows[0][dc.ColumnName].ToString();
                         // This uses the same rules as the overload above. DB_FIELDS1_23 is
                         // skipped, names match case-insensitively, and empty values leave the
                         // column unchanged.
@@ -530,7 +526,7 @@ namespace WelviVio.DataModel
                                 }
                                 else
                                 {
-                                    strSQL += dc.ColumnName + "=" + info.Value + "" + ",";
+                                    strSQL += dc.ColumnName + "=" + info.Value + ",";
                                     break;
                                 }
                             }
